@@ -1,0 +1,45 @@
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+
+public class Tutorial : MonoBehaviour
+{
+    [SerializeField]
+    TMP_Text text;
+
+    [SerializeField]
+    GameObject tutorial;
+
+    private int indice;
+    public bool IsInTutorial;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        IsInTutorial = true;
+        indice = 0;
+        // A level with no tips hides the panel at once and clears the flag read by PauseMenu.
+        if(Data.Levels[Data.CurrentLevel-1].Tutorial.Count <= indice)
+        {
+            tutorial.SetActive(false);
+            IsInTutorial= false;
+            return;
+        }
+        text.text = Data.Levels[Data.CurrentLevel-1].Tutorial[indice];
+        
+    }
+
+    public void Next()
+    {
+        indice ++;
+        // Once the last tip has been passed, the panel closes and IsInTutorial becomes false.
+        if(Data.Levels[Data.CurrentLevel-1].Tutorial.Count <= indice)
+        {
+            tutorial.SetActive(false);
+            IsInTutorial= false;
+            return;
+        }
+        text.text = Data.Levels[Data.CurrentLevel-1].Tutorial[indice];
+    }
+   
+}
