@@ -106,10 +106,10 @@ public static class Scenes
 		Add<ScaleUI>(canvas.gameObject, "pauseButton", pause, "indicators", indicators, "canvas", canvas.GetComponent<Canvas>());
 
 		var projectionObject = new GameObject("Projection");
-		Add<Projection>(projectionObject, "lineRenderer", Add<LineRenderer>(projectionObject),
+		Projection projection = Add<Projection>(projectionObject, "lineRenderer", Add<LineRenderer>(projectionObject),
 			"maxPhysicsFrameIterations", 50, "obstaclesParent", obstacles);
 		object[] dieFields = { "Indicators", indicators, "EndScreen", end, "KillScreen", kill, "RestartScreen", restart,
-			"pauseButton", pause, "tutorial", tutorial };
+			"pauseButton", pause, "tutorial", tutorial, "projection", projection };
 		Add<InitLevel>(new GameObject("InitLevel"), "D6BasePrefab", Die<D6>("D6", cam, dieFields), "D10BasePrefab", Die<D10>("D10", cam, dieFields));
 	}
 

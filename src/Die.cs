@@ -19,6 +19,8 @@ public class Die : MonoBehaviour
 	private GameObject pauseButton;
 	[SerializeField]
 	private GameObject tutorial;
+	[SerializeField]
+	private Projection projection;
 
 	// Mouse Position
 	private Vector3 mousePressDownPosition;
@@ -320,6 +322,32 @@ public class Die : MonoBehaviour
 			return;
 		if (Data.isRolling)
 			return;
+		rigidBody.velocity = ThrowVelocity();
+		// A throw from a Fast face does not use up a throw.
+		if (Data.CurrentFace != Face.Fast)
+			Data.NumberOfRollsLeft--;
+		Data.isRolling = true;
+		Indicators.GetComponent<Indicator>().UpdateIndicators();
+		hasFlashBack = false;
+		// Only a throw from a Precise face records a flashback point; any other throw clears it.
+		if (Data.CurrentFace == Face.Precise)
+		{
+			hasFlashBack = true;
+			flashbackPosition = transform.position;
+			flashbackRotation = transform.eulerAngles;
+		}
+	}
+
+	// While dragging, the path that releasing here would give is drawn.
+	private void OnMouseDrag()
+	{
+		if (ended || Data.NumberOfRollsLeft == 0 || Data.isRolling)
+			return;
+		projection.SimulateTrajectory(gameObject, transform.position, ThrowVelocity());
+	}
+
+	private Vector3 ThrowVelocity()
+	{
 		Vector3 mouseReleaseVector = GetMousePosition();
 		Vector2 mouseViewportPosition = Camera.main.ScreenToViewportPoint(Input.mousePosition);
 
@@ -336,19 +364,6 @@ public class Die : MonoBehaviour
 		{
 			speed *= Data.StrongMultiplier;
 		}
-		rigidBody.velocity = direction * speed;
-		// A throw from a Fast face does not use up a throw.
-		if (Data.CurrentFace != Face.Fast)
-			Data.NumberOfRollsLeft--;
-		Data.isRolling = true;
-		Indicators.GetComponent<Indicator>().UpdateIndicators();
-		hasFlashBack = false;
-		// Only a throw from a Precise face records a flashback point; any other throw clears it.
-		if (Data.CurrentFace == Face.Precise)
-		{
-			hasFlashBack = true;
-			flashbackPosition = transform.position;
-			flashbackRotation = transform.eulerAngles;
-		}
+		return direction * speed;
 	}
 }

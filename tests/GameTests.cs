@@ -313,4 +313,17 @@ public class GameTests
 		Assert.Equal(-20, indicators.offsetMax.y);
 		Assert.Equal(-90, indicators.offsetMin.y);
 	}
+
+	[Fact]
+	public void DraggingDrawsThePathThatTheReleaseThrows()
+	{
+		Level(1);
+		Do(Throw);
+		LineRenderer path = GameObject.Find("Projection").GetComponent<LineRenderer>();
+		Vector3 start = Data.Levels[0].Start, v = Velocity, first = path.GetPosition(0), last = path.GetPosition(49);
+		Assert.Equal(50, path.positionCount);
+		Assert.Equal(start.x + v.x * 0.02f, first.x, 3);
+		Assert.Equal(start.x + v.x, last.x, 3);
+		Assert.Equal(start.y + v.y - 9.81f * 0.02f * 0.02f * 1275, last.y, 3);
+	}
 }
