@@ -68,9 +68,8 @@ public class CameraMovement : MonoBehaviour
     private void PlaceCamera()
     {
         RaycastHit hit;
-        LayerMask mask = LayerMask.NameToLayer("Ignore Raycast");
-        // NameToLayer returns a layer index, but here it is passed as a bit mask, so the layers
-        // this ray tests are set by that index's bits.
+        // NameToLayer returns a layer index; its bit is cleared so the ray tests every other layer.
+        LayerMask mask = ~(1 << LayerMask.NameToLayer("Ignore Raycast"));
         if (Physics.Raycast(target.position, -cam.transform.forward, out hit, zoom, mask))
         {
             // When something lies between target and camera, the camera stops at the hit point so

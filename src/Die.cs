@@ -196,9 +196,9 @@ public class Die : MonoBehaviour
 	void FixedUpdate()
 	{
 	
-		// The extra downward pull applies only while both the x and the z velocity are positive.
-		if (Data.isRolling && Data.CurrentFace == Face.Heavy && rigidBody.velocity.x > 0.01f
-		&& rigidBody.velocity.z > 0.01f)
+		// The extra downward pull applies while the die still moves along x or z, in either direction.
+		if (Data.isRolling && Data.CurrentFace == Face.Heavy && (Mathf.Abs(rigidBody.velocity.x) > 0.01f
+		|| Mathf.Abs(rigidBody.velocity.z) > 0.01f))
 		{
 
 			rigidBody.AddForce(new Vector3(0.0f, -60.0f, 0.0f) * 1.0f, ForceMode.Acceleration);
@@ -220,11 +220,15 @@ public class Die : MonoBehaviour
 			return;
 		}
 		if (hasDash && Input.GetKeyDown(KeyCode.Space))
+		{
+			hasDash = false;
 			StartCoroutine(Dash());
-		// Space rewinds the die to where it was before the last throw, gives back that throw, and
-		// hides any end screen.
+		}
+		// Space rewinds the die, once, to where it was before the last throw, gives back that
+		// throw, and hides any end screen.
 		if (hasFlashBack && Input.GetKeyDown(KeyCode.Space))
 		{
+			hasFlashBack = false;
 			transform.position = flashbackPosition;
 			transform.eulerAngles = flashbackRotation;
 			rigidBody.velocity = Vector3.zero;

@@ -31,7 +31,7 @@ public class ScaleUI : MonoBehaviour
         {
             Vector3[] cor = new Vector3[4];
             rt.GetLocalCorners(cor);
-            float width = (cor[1].y-cor[0].y)/canvas.scaleFactor;
+            float width = cor[1].y-cor[0].y;
             rt.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, left, width);
         } 
 
@@ -51,7 +51,7 @@ public class ScaleUI : MonoBehaviour
         {
             Vector3[] cor = new Vector3[4];
             rt2.GetLocalCorners(cor);
-            float width = (cor[1].y-cor[0].y)/canvas.scaleFactor;
+            float width = cor[1].y-cor[0].y;
             rt2.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, left2, width);
         } 
     }

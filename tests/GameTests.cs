@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // Data is static, so the tests run one at a time.
@@ -181,7 +182,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void LightLiftsAndHeavyPullsDownOnlyWhenMovingForwardRight()
+	public void LightLiftsAndHeavyPullsDownWhateverTheThrowDirection()
 	{
 		Level(1);
 		Data.Faces[4] = Face.Light;
@@ -191,7 +192,7 @@ public class GameTests
 		Do(Rest, "drag 960 540 1060 640");
 		Assert.Equal(-1.2f, Lift(), 3);
 		Do(Rest, "drag 960 540 860 640");
-		Assert.Equal(0, Lift(), 3);
+		Assert.Equal(-1.2f, Lift(), 3);
 	}
 
 	[Fact]
@@ -221,6 +222,8 @@ public class GameTests
 		Assert.Contains("shown: \n", screen);
 		Assert.Equal(1, Data.NumberOfRollsLeft);
 		Assert.Equal(5, Data.CurrentFaceNumber);
+		Do("key space");
+		Assert.Equal(1, Data.NumberOfRollsLeft);
 	}
 
 	[Fact]
@@ -300,6 +303,11 @@ public class GameTests
 		Assert.Equal(5.5f, Vector3.Distance(CameraTransform.position, Die.transform.position), 3);
 		Do("scroll 100");
 		Assert.Equal(0.5f, Vector3.Distance(CameraTransform.position, Die.transform.position), 3);
+		// A default-layer collider (radius 0.5) three units behind the die stops the camera at its surface.
+		Do("scroll -100");
+		new GameObject("Wall").AddComponent<Collider>().transform.position = Die.transform.position - CameraTransform.forward * 3;
+		Do("frames 1");
+		Assert.Equal(2.5f, Vector3.Distance(CameraTransform.position, Die.transform.position), 3);
 	}
 
 	[Fact]
@@ -312,6 +320,25 @@ public class GameTests
 		var indicators = (RectTransform)GameObject.Find("Indicators").transform;
 		Assert.Equal(-20, indicators.offsetMax.y);
 		Assert.Equal(-90, indicators.offsetMin.y);
+		// On a canvas scaled by 2, with the pause button's top gap now the larger one.
+		SceneManager.sceneLoaded += ScaleCanvas;
+		Do("click Pause", "click Restart");
+		SceneManager.sceneLoaded -= ScaleCanvas;
+		pause = (RectTransform)GameObject.Find("Pause").transform;
+		Assert.Equal(-20, pause.offsetMax.y);
+		Assert.Equal(-80, pause.offsetMin.y);
+		indicators = (RectTransform)GameObject.Find("Indicators").transform;
+		Assert.Equal(-90, indicators.offsetMin.y);
+	}
+
+	private static void ScaleCanvas(Scene scene, LoadSceneMode mode)
+	{
+		if (GameObject.Find("Pause") is not GameObject pause)
+			return;
+		pause.transform.parent.GetComponent<Canvas>().scaleFactor = 2;
+		var rect = (RectTransform)pause.transform;
+		rect.offsetMin = new Vector2(20, -90);
+		rect.offsetMax = new Vector2(80, -30);
 	}
 
 	[Fact]
