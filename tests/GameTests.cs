@@ -333,8 +333,7 @@ public class GameTests
 
 	private static void ScaleCanvas(Scene scene, LoadSceneMode mode)
 	{
-		if (GameObject.Find("Pause") is not GameObject pause)
-			return;
+		GameObject pause = GameObject.Find("Pause");
 		pause.transform.parent.GetComponent<Canvas>().scaleFactor = 2;
 		var rect = (RectTransform)pause.transform;
 		rect.offsetMin = new Vector2(20, -90);
