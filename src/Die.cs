@@ -65,13 +65,12 @@ public class Die : MonoBehaviour
 		{
 			// The ray starts two scaled units above the centre and points down, so it hits the
 			// die's own collider on the uppermost face.
-			Ray ray = new(transform.position + new Vector3(0.0f, 2.0f, 0.0f) * transform.localScale.magnitude, Vector3.up * -1.0f);
-			RaycastHit hit = new ();
-			if (GetComponent<Collider>().Raycast(ray, out hit, 3.0f * transform.localScale.magnitude))
+			Ray ray = new(transform.position + new Vector3(0.0f, 2.0f, 0.0f) * transform.localScale.magnitude, Vector3.down);
+			if (GetComponent<Collider>().Raycast(ray, out RaycastHit hit, 3.0f * transform.localScale.magnitude))
 			{
 				// The hit point is converted to local space and normalized so that it can be
 				// compared with the unit-scale HitVector directions.
-				localHitNormalized = transform.InverseTransformPoint(hit.point.x, hit.point.y, hit.point.z).normalized;
+				localHitNormalized = transform.InverseTransformPoint(hit.point).normalized;
 				return (true);
 			}
 			return (false);
@@ -90,14 +89,14 @@ public class Die : MonoBehaviour
 		// Starting closest at 1.0 means a side must lie within an axis-sum distance of 1 to be
 		// chosen; if none does, value stays 0 (Unknown).
 		float closest = 1.0f;
-		Vector3 tmp;
+		Vector3 sideVector;
 		int i = 1;
 		do
 		{
-			tmp = HitVector(i);
-			if (tmp != Vector3.zero && valid(localHitNormalized.x, tmp.x) && valid(localHitNormalized.y, tmp.y) && valid(localHitNormalized.z, tmp.z))
+			sideVector = HitVector(i);
+			if (sideVector != Vector3.zero && valid(localHitNormalized.x, sideVector.x) && valid(localHitNormalized.y, sideVector.y) && valid(localHitNormalized.z, sideVector.z))
 			{
-				float dist = Mathf.Abs(localHitNormalized.x - tmp.x) + Mathf.Abs(localHitNormalized.y - tmp.y) + Mathf.Abs(localHitNormalized.z - tmp.z);
+				float dist = Mathf.Abs(localHitNormalized.x - sideVector.x) + Mathf.Abs(localHitNormalized.y - sideVector.y) + Mathf.Abs(localHitNormalized.z - sideVector.z);
 				if (dist < closest)
 				{
 					value = i;
@@ -105,11 +104,11 @@ public class Die : MonoBehaviour
 				}
 			}
 			i++;
-		} while (tmp != Vector3.zero);
+		} while (sideVector != Vector3.zero);
 	}
 
 	protected bool valid(float t, float v) =>
-		(t > v - validMargin && t < v + validMargin) ? true : false;
+		t > v - validMargin && t < v + validMargin;
 
 	// Dice specific
 	protected virtual Vector3 HitVector(int side) => Vector3.zero;
@@ -201,7 +200,7 @@ public class Die : MonoBehaviour
 		|| Mathf.Abs(rigidBody.velocity.z) > 0.01f))
 		{
 
-			rigidBody.AddForce(new Vector3(0.0f, -60.0f, 0.0f) * 1.0f, ForceMode.Acceleration);
+			rigidBody.AddForce(new Vector3(0.0f, -60.0f, 0.0f), ForceMode.Acceleration);
 		}
 
 		if (Data.isRolling && Data.CurrentFace == Face.Light){

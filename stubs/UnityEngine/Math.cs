@@ -16,6 +16,7 @@ namespace UnityEngine
 
 		public static Vector3 zero => new(0, 0, 0);
 		public static Vector3 up => new(0, 1, 0);
+		public static Vector3 down => new(0, -1, 0);
 		public float sqrMagnitude => Dot(this, this);
 		public float magnitude => MathF.Sqrt(sqrMagnitude);
 		public Vector3 normalized => Normalize(this);
