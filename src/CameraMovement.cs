@@ -47,10 +47,10 @@ public class CameraMovement : MonoBehaviour
             // the camera by 180 degrees.
             Vector3 direction = previousPosition - cam.ScreenToViewportPoint(Input.mousePosition);
 
-            cam.transform.Rotate(new Vector3(1, 0, 0), direction.y * 180);
+            cam.transform.Rotate(Vector3.right, direction.y * 180);
             // Yaw is applied in world space so the orbit stays level around the world up axis
             // whatever the current pitch is.
-            cam.transform.Rotate(new Vector3(0, 1, 0), -direction.x * 180, Space.World);
+            cam.transform.Rotate(Vector3.up, -direction.x * 180, Space.World);
 
             // Euler x wraps into 0..360, so a pitch tilted upward shows up as a value above 270;
             // both that case and anything under 10 degrees snap back to 10.

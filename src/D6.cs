@@ -8,12 +8,12 @@ public class D6 : Die
 	protected override Vector3 HitVector(int side) =>
 		side switch
 		{
-			1 => new Vector3(0.0f, 0.0f, 1.0f),
-			2 => new Vector3(0.0f, -1.0f, 0.0f),
-			3 => new Vector3(-1.0f, 0.0f, 0.0f),
-			4 => new Vector3(1.0f, 0.0f, 0.0f),
-			5 => new Vector3(0.0f, 1.0f, 0.0f),
-			6 => new Vector3(0.0f, 0.0f, -1.0f),
+			1 => Vector3.forward,
+			2 => Vector3.down,
+			3 => Vector3.left,
+			4 => Vector3.right,
+			5 => Vector3.up,
+			6 => Vector3.back,
 			_ => Vector3.zero
 		};
 }

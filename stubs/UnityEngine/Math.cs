@@ -17,6 +17,10 @@ namespace UnityEngine
 		public static Vector3 zero => new(0, 0, 0);
 		public static Vector3 up => new(0, 1, 0);
 		public static Vector3 down => new(0, -1, 0);
+		public static Vector3 left => new(-1, 0, 0);
+		public static Vector3 right => new(1, 0, 0);
+		public static Vector3 forward => new(0, 0, 1);
+		public static Vector3 back => new(0, 0, -1);
 		public float sqrMagnitude => Dot(this, this);
 		public float magnitude => MathF.Sqrt(sqrMagnitude);
 		public Vector3 normalized => Normalize(this);
