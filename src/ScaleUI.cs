@@ -24,35 +24,35 @@ public class ScaleUI : MonoBehaviour
             rt.GetWorldCorners(cor);
             // Dividing by the canvas scale factor converts a world-space span into canvas units
             // before the button is resized.
-            float height = (cor[2].x-cor[1].x)/canvas.scaleFactor;
-            rt.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, top, height);
+            float width = (cor[2].x-cor[1].x)/canvas.scaleFactor;
+            rt.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, top, width);
         }
         else
         {
             Vector3[] cor = new Vector3[4];
             rt.GetLocalCorners(cor);
-            float width = cor[1].y-cor[0].y;
-            rt.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, left, width);
+            float height = cor[1].y-cor[0].y;
+            rt.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, left, height);
         } 
 
         RectTransform rt2 = indicators.GetComponent<RectTransform>();
         // Both values come from offsetMax, so they measure the gaps from the right and top edges.
-        float left2 = -rt2.offsetMax.x;
-        float bottom = -rt2.offsetMax.y;
+        float indicatorsRight = -rt2.offsetMax.x;
+        float indicatorsTop = -rt2.offsetMax.y;
 
-        if (left2 > bottom)
+        if (indicatorsRight > indicatorsTop)
         {
             Vector3[] cor = new Vector3[4];
             rt2.GetWorldCorners(cor);
-            float height = (cor[2].x-cor[1].x)/canvas.scaleFactor;
-            rt2.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Right, bottom, height);
+            float width = (cor[2].x-cor[1].x)/canvas.scaleFactor;
+            rt2.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Right, indicatorsTop, width);
         }
         else
         {
             Vector3[] cor = new Vector3[4];
             rt2.GetLocalCorners(cor);
-            float width = cor[1].y-cor[0].y;
-            rt2.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, left2, width);
+            float height = cor[1].y-cor[0].y;
+            rt2.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, indicatorsRight, height);
         } 
     }
 }
