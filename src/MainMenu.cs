@@ -46,7 +46,7 @@ public class MainMenu : MonoBehaviour
         SceneManager.LoadScene("LoreTransition");
     }
     
-    private Button isLockedOrNot(int i)
+    private Button ButtonForLevel(int i)
     {
         if(i>Data.UnlockedLevel)
             return lockedlevelButton;
@@ -57,15 +57,15 @@ public class MainMenu : MonoBehaviour
     {
         // Offset centres a grid four buttons wide; for 8 levels, ceil(8/4)=2 rows, so y starts at
         // 50.
-        Vector3 posdecal=new Vector3(-120, 50*Mathf.Ceil(Data.MaxLevel/4.0f)-50, 0);
+        Vector3 gridOffset=new Vector3(-120, 50*Mathf.Ceil(Data.MaxLevel/4.0f)-50, 0);
         mainMenu.SetActive(false);
         levelMenu.SetActive(true);
         for (int i = 1; i <= Data.MaxLevel; i++)
         {
-            Button newButton = Instantiate(isLockedOrNot(i), levelMenu.transform);
+            Button newButton = Instantiate(ButtonForLevel(i), levelMenu.transform);
             // Column (i-1)%4 steps 80 right, row (i-1)/4 steps 100 down; level 6 is column 1, row
             // 1.
-            newButton.transform.position = ((new Vector3(80*((i-1)%4), -100*((i-1)/4), 0))+posdecal)*canvas.scaleFactor+levelMenu.transform.position;
+            newButton.transform.position = ((new Vector3(80*((i-1)%4), -100*((i-1)/4), 0))+gridOffset)*canvas.scaleFactor+levelMenu.transform.position;
             newButton.GetComponentInChildren<TMP_Text>().text = i.ToString();
             // Locked buttons get no listener, so clicking them does nothing.
             if(i<=Data.UnlockedLevel)

@@ -10,36 +10,36 @@ public class Tutorial : MonoBehaviour
     [SerializeField]
     GameObject tutorial;
 
-    private int indice;
+    private int index;
     public bool IsInTutorial;
 
     // Start is called before the first frame update
     void Start()
     {
         IsInTutorial = true;
-        indice = 0;
+        index = 0;
         // A level with no tips hides the panel at once and clears the flag read by PauseMenu.
-        if(Data.Levels[Data.CurrentLevel-1].Tutorial.Count <= indice)
+        if(Data.Levels[Data.CurrentLevel-1].Tutorial.Count <= index)
         {
             tutorial.SetActive(false);
             IsInTutorial= false;
             return;
         }
-        text.text = Data.Levels[Data.CurrentLevel-1].Tutorial[indice];
+        text.text = Data.Levels[Data.CurrentLevel-1].Tutorial[index];
         
     }
 
     public void Next()
     {
-        indice ++;
+        index ++;
         // Once the last tip has been passed, the panel closes and IsInTutorial becomes false.
-        if(Data.Levels[Data.CurrentLevel-1].Tutorial.Count <= indice)
+        if(Data.Levels[Data.CurrentLevel-1].Tutorial.Count <= index)
         {
             tutorial.SetActive(false);
             IsInTutorial= false;
             return;
         }
-        text.text = Data.Levels[Data.CurrentLevel-1].Tutorial[indice];
+        text.text = Data.Levels[Data.CurrentLevel-1].Tutorial[index];
     }
    
 }
