@@ -95,7 +95,7 @@ public static class Data
 		hasFace.SetAll(false);
 		hasFace[1] = true;
 		hasFace[2] = true;
-		for (int i = 0; i < 12; ++i)
+		for (int i = 0; i < Faces.Length; ++i)
 		{
 			// Every side starts as Critical, so the first level can be won from any side;
 			// finishing level 1 resets them all to Normal.
@@ -111,7 +111,7 @@ public static class Data
 		switch(CurrentLevel)
 		{
 			case 1:
-				for (int i = 0; i < 12; ++i)
+				for (int i = 0; i < Faces.Length; ++i)
 					Faces[i] = Face.Normal;
 				break;
 			case 2:
