@@ -31,11 +31,11 @@ public class Die : MonoBehaviour
 	private int value;
 	private bool inMud;
 	private bool ended;
-	// Explosive face - flashback
+	// Precise face - flashback
 	private bool hasFlashBack;
 	private Vector3 flashbackPosition;
 	private Vector3 flashbackRotation;
-	// Precise face - dash
+	// Explosive face - dash
 	private bool hasDash;
 	private bool isDashing;
 	// Level specific - Sighted
@@ -113,7 +113,7 @@ public class Die : MonoBehaviour
 	// Dice specific
 	protected virtual Vector3 HitVector(int side) => Vector3.zero;
 
-	// Precise
+	// Explosive
 	private System.Collections.IEnumerator Dash()
 	{
 		// Gravity is removed for 0.1 s while Update holds the speed at DashSpeed, then set to -60
