@@ -80,7 +80,7 @@ namespace UnityEngine
 
 		// Applied z first, then x, then y.
 		public static Quaternion Euler(Vector3 e) =>
-			AngleAxis(e.y, Vector3.up) * AngleAxis(e.x, new Vector3(1, 0, 0)) * AngleAxis(e.z, new Vector3(0, 0, 1));
+			AngleAxis(e.y, Vector3.up) * AngleAxis(e.x, Vector3.right) * AngleAxis(e.z, Vector3.forward);
 
 		public static Quaternion Inverse(Quaternion q) => new(-q.x, -q.y, -q.z, q.w);
 
